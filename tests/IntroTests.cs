@@ -1,0 +1,24 @@
+using Xunit;
+
+public class IntroTests
+{
+	[Fact]
+	public void PressingSSkipsToTheMenu()
+	{
+		Play.Start("Intro");
+		Assert.Contains("label \"press 'S' to skip\"", Play.Do("wait 1", "show"));
+		string output = Play.Do("tap s", "wait 0.1");
+		Assert.Contains("scene Menu", output);
+	}
+
+	[Fact]
+	public void AfterTheMusicAClickContinues()
+	{
+		Play.Start("Intro");
+		Assert.DoesNotContain("click to continue", Play.Do("wait 36", "show", "click"));
+		string output = Play.Do("wait 1", "show");
+		Assert.Contains("click to continue", output);
+		Assert.DoesNotContain("scene Menu", output);
+		Assert.Contains("scene Menu", Play.Do("click", "wait 0.1"));
+	}
+}
