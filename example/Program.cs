@@ -196,7 +196,7 @@ public static class Program
 			mana.collider.isTrigger = true;
 			mana.transform.localPosition = new Vector3(25 + (obstacleLanes[i] == 0 ? 1.5f : 0), 0.5f, 15);
 			Fill(mana.AddComponent<Mana>());
-			Engine.Prefab(root);
+			obstacles[i] = Engine.Prefab(root);
 		}
 	}
 

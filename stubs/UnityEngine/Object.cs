@@ -55,7 +55,9 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj, float t)
 		{
-			if (obj != null) Engine.destroyLater.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+			float when;
+			if (obj == null || obj.destroyed || Engine.destroyLater.TryGetValue(obj, out when) && when <= Time.time + t) return;
+			Engine.destroyLater[obj] = Time.time + t;
 		}
 
 		public static void DontDestroyOnLoad(Object target)
