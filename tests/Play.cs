@@ -44,3 +44,36 @@ public static class Play
 		return Engine.objects.Where(o => o.activeInHierarchy && o.GetComponent<T>() != null).ToArray();
 	}
 }
+
+public static class Run
+{
+	// GameScene with the tutorial turned off, as after the Settings check box.
+	public static Player Start()
+	{
+		Play.Start("GameScene");
+		Play.Global.SetShowTutorial(false);
+		return Play.Find<Player>("Player");
+	}
+
+	// Puts the obstacle prefab number n into the run, its box `ahead` metres before the player.
+	public static GameObject Obstacle(int n, float ahead)
+	{
+		TerrainScript terrain = Play.Find<TerrainScript>("World");
+		GameObject prefab = (GameObject)typeof(TerrainScript).GetField("obstacle" + n).GetValue(terrain);
+		float z = GameObject.Find("Player").transform.position.z + ahead - 25;
+		GameObject o = (GameObject)UnityEngine.Object.Instantiate(prefab, new Vector3(-25, 0, z), Quaternion.identity);
+		o.SetActive(true);
+		return o.transform.FindChild("Obstacle").gameObject;
+	}
+
+	public static void MoveTo(float x)
+	{
+		Transform t = GameObject.Find("Player").transform;
+		t.position = new Vector3(x, t.position.y, t.position.z);
+	}
+
+	public static T Field<T>(object o, string name)
+	{
+		return (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
+	}
+}
