@@ -11,21 +11,22 @@ public class WebTests
 {
 	static readonly string bin = Path.GetDirectoryName(typeof(WebTests).Assembly.Location);
 
-	static Process Launch(string dll, string args, string proxy)
+	static Process Launch(string dll, string args, string proxy, string directory = null)
 	{
 		ProcessStartInfo info = new ProcessStartInfo("dotnet", Path.Combine(bin, dll) + " " + args)
 		{
 			RedirectStandardInput = true,
 			RedirectStandardOutput = true,
 			UseShellExecute = false,
+			WorkingDirectory = directory ?? bin,
 		};
 		info.Environment["http_proxy"] = proxy;
 		return Process.Start(info);
 	}
 
-	static string RunGame(string scene, string proxy, string script)
+	internal static string RunGame(string scene, string proxy, string script, string directory = null)
 	{
-		using (Process game = Launch("example.dll", scene, proxy))
+		using (Process game = Launch("example.dll", scene, proxy, directory))
 		{
 			game.StandardInput.Write(script);
 			game.StandardInput.Close();
