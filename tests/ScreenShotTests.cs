@@ -13,7 +13,7 @@ public class ScreenShotTests
 			WebTests.RunGame("Menu --screenshots", "", "wait 1\n", dir);
 			Assert.True(File.Exists(Path.Combine(dir, "ScreenshotFolder", "0001 shot.png")));
 			Assert.Equal(50, Directory.GetFiles(Path.Combine(dir, "ScreenshotFolder")).Length);
-			Assert.True(File.Exists(Path.Combine(dir, "ScreenshotFolder1", "0050 shot.png")));
+			Assert.True(File.Exists(Path.Combine(dir, "ScreenshotFolder1", "0049 shot.png")));
 		}
 		finally
 		{
