@@ -5,8 +5,7 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None, A, D, S, W, O, P, Space, Return, KeypadEnter, Escape, F1, UpArrow, LeftArrow, RightArrow, DownArrow,
-		Alpha1, Alpha2, Alpha3, Keypad0, Keypad1, Keypad2, Keypad3
+		A, D, S, O, P, Return, KeypadEnter, Escape, F1, LeftArrow, RightArrow, Alpha1, Alpha2, Alpha3, Keypad0, Keypad1, Keypad2, Keypad3
 	}
 
 	public static class Input

@@ -38,8 +38,6 @@ namespace UnityEngine
 			float m = d.magnitude;
 			return m <= maxDistanceDelta || m == 0 ? target : current + d / m * maxDistanceDelta;
 		}
-
-		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
 	public struct Quaternion
@@ -168,7 +166,6 @@ namespace UnityEngine
 		public float r, g, b, a;
 
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color(float r, float g, float b) : this(r, g, b, 1) { }
 
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 	}

@@ -80,8 +80,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -91,7 +89,8 @@ namespace UnityEngine
 			Engine.objects.Add(this);
 		}
 
-		GameObject(string name, bool registered)
+		// A clone, registered by Instantiate.
+		GameObject(string name, bool clone)
 		{
 			this.name = name;
 			tf = new Transform();
@@ -106,8 +105,6 @@ namespace UnityEngine
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-
-		public bool activeSelf { get { return active; } }
 
 		public bool activeInHierarchy
 		{
@@ -212,7 +209,7 @@ namespace UnityEngine
 
 		public GameObject gameObject { get; internal set; }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public string tag { get { return gameObject.tag; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public GUITexture guiTexture { get { return gameObject.guiTexture; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
@@ -290,8 +287,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-
-		public int childCount { get { return children.Count; } }
 
 		internal void SetParent(Transform value)
 		{

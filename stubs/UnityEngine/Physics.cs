@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Impulse }
 
 	public class Rigidbody : Component
 	{
@@ -15,10 +15,7 @@ namespace UnityEngine
 
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			if (mode == ForceMode.Force) velocity = velocity + force / mass * Time.fixedDeltaTime;
-			else if (mode == ForceMode.Acceleration) velocity = velocity + force * Time.fixedDeltaTime;
-			else if (mode == ForceMode.Impulse) velocity = velocity + force / mass;
-			else velocity = velocity + force;
+			velocity = velocity + force / mass * (mode == ForceMode.Impulse ? 1 : Time.fixedDeltaTime);
 		}
 
 		public void AddForce(float x, float y, float z, ForceMode mode) { AddForce(new Vector3(x, y, z), mode); }
@@ -59,7 +56,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject;
-		public Collider collider;
 	}
 
 	public static class Physics
@@ -74,8 +70,6 @@ namespace UnityEngine
 			if (ignore) ignored.Add(key);
 			else ignored.Remove(key);
 		}
-
-		public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
 
 		static bool Ignored(int a, int b)
 		{
@@ -139,8 +133,8 @@ namespace UnityEngine
 				}
 				else
 				{
-					a.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = b.gameObject, collider = b });
-					b.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = a.gameObject, collider = a });
+					a.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = b.gameObject });
+					b.gameObject.SendMessage("OnCollisionEnter", new Collision { gameObject = a.gameObject });
 				}
 			}
 		}

@@ -18,8 +18,6 @@ namespace UnityEngine
 			request = client.GetAsync(url);
 		}
 
-		public bool isDone { get { return request.IsCompleted; } }
-
 		public string error { get { Wait(); return failure; } }
 
 		public string text { get { Wait(); return body ?? ""; } }
