@@ -80,16 +80,12 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject(string name)
+		public GameObject(string name) : this(name, false)
 		{
-			this.name = name;
-			tf = new Transform();
-			tf.gameObject = this;
-			components.Add(tf);
 			Engine.objects.Add(this);
 		}
 
-		// A clone, registered by Instantiate.
+		// Not yet in the scene: the public constructor and Instantiate register it.
 		GameObject(string name, bool clone)
 		{
 			this.name = name;

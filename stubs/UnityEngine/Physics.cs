@@ -76,8 +76,6 @@ namespace UnityEngine
 			return ignored.Contains((long)System.Math.Min(a, b) << 32 | (long)System.Math.Max(a, b));
 		}
 
-		internal static void Forget() { touching.Clear(); }
-
 		internal static void Reset()
 		{
 			ignored.Clear();

@@ -20,11 +20,11 @@ namespace UnityEngine
 
 		public string error { get { Wait(); return failure; } }
 
-		public string text { get { Wait(); return body ?? ""; } }
+		public string text { get { Wait(); return body; } }
 
 		internal void Wait()
 		{
-			if (body != null || failure != null) return;
+			if (body != null) return;
 			try
 			{
 				HttpResponseMessage response = request.GetAwaiter().GetResult();
