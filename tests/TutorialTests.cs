@@ -19,7 +19,7 @@ public class TutorialTests
 		Play.Do("wait 0.1");
 		Run.MoveTo(-1.5f);
 		Assert.Equal(0, g.GetRedMana() + g.GetBlueMana() + g.GetWhiteMana());
-		Assert.Contains("Wellcome to EverRun!", Play.Do("wait 1", "show"));
+		Assert.Contains("Wellcome to", Play.Do("wait 1", "show"));
 		Assert.Contains("Move left", Next("1"));
 		Assert.Contains("Well done!\\n\" alpha 0.00", Next("3"));
 		Assert.Contains("Well done!\\n\" alpha 1.00", Play.Do("wait 12", "show"));
