@@ -133,7 +133,10 @@ namespace UnityEngine
 			get
 			{
 				foreach (GameObject go in Engine.objects)
-					if (go.tag == "MainCamera" && go.activeInHierarchy && go.GetComponent<Camera>() != null) return go.GetComponent<Camera>();
+				{
+					Camera c = go.GetComponent<Camera>();
+					if (go.tag == "MainCamera" && go.activeInHierarchy && c != null) return c;
+				}
 				return null;
 			}
 		}

@@ -66,14 +66,14 @@ namespace UnityEngine
 
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
 		{
-			long key = (long)System.Math.Min(layer1, layer2) << 32 | (long)System.Math.Max(layer1, layer2);
-			if (ignore) ignored.Add(key);
-			else ignored.Remove(key);
+			if (ignore) ignored.Add(LayerPair(layer1, layer2));
+			else ignored.Remove(LayerPair(layer1, layer2));
 		}
 
-		static bool Ignored(int a, int b)
+		// The same key for either order of the two layers.
+		static long LayerPair(int a, int b)
 		{
-			return ignored.Contains((long)System.Math.Min(a, b) << 32 | (long)System.Math.Max(a, b));
+			return (long)System.Math.Min(a, b) << 32 | (long)System.Math.Max(a, b);
 		}
 
 		internal static void Reset()
@@ -113,7 +113,7 @@ namespace UnityEngine
 					Collider a = colliders[i], b = colliders[j];
 					Rigidbody ra = a.body, rb = b.body;
 					if ((ra == null && rb == null) || ra == rb) continue;
-					if (Ignored(a.gameObject.layer, b.gameObject.layer) || !a.Overlaps(b)) continue;
+					if (ignored.Contains(LayerPair(a.gameObject.layer, b.gameObject.layer)) || !a.Overlaps(b)) continue;
 					KeyValuePair<Collider, Collider> pair = new KeyValuePair<Collider, Collider>(a, b);
 					now.Add(pair);
 					if (!touching.Contains(pair)) entered.Add(pair);
