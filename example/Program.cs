@@ -61,6 +61,7 @@ public static class Program
 		switch (w[0])
 		{
 			case "wait": Engine.Run(Number(w[1])); break;
+			case "fps": Engine.FrameTime = 1 / Number(w[1]); break;
 			case "press": Input.Press(w[1]); break;
 			case "release": Input.Release(w[1]); break;
 			case "tap": Input.Press(w[1]); Engine.Step(); Input.Release(w[1]); break;

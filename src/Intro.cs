@@ -102,7 +102,7 @@ public class Intro : MonoBehaviour
 		camera01.enabled = true;
 		while(true)
 		{
-    		camera01.transform.Translate(Vector3.up * Time.fixedDeltaTime * 0.8f);
+    		camera01.transform.Translate(Vector3.up * Time.deltaTime * 0.8f);
         	if(audio.time > 5.325f)
         	{
         		camera01.enabled = false;
@@ -113,7 +113,7 @@ public class Intro : MonoBehaviour
     	}
     	while(true)
     	{
-    		camera02.transform.Translate(Vector3.right * Time.fixedDeltaTime * 1);
+    		camera02.transform.Translate(Vector3.right * Time.deltaTime * 1);
         	if(audio.time > 11.9f)
         	{
         		camera02.enabled = false;		
@@ -124,7 +124,7 @@ public class Intro : MonoBehaviour
     	}
     	while(true)
     	{
-    		camera03.transform.Translate(Vector3.up * Time.fixedDeltaTime * 0.5f);
+    		camera03.transform.Translate(Vector3.up * Time.deltaTime * 0.5f);
     		camera03.transform.LookAt(GameObject.Find("Gravestone03").transform.position);
         	if(audio.time > 17.55f)
         	{
@@ -136,7 +136,7 @@ public class Intro : MonoBehaviour
     	}
     	while(true)
     	{
-    		camera04.transform.Translate(Vector3.up * Time.fixedDeltaTime * 0.7f);
+    		camera04.transform.Translate(Vector3.up * Time.deltaTime * 0.7f);
     		camera04.transform.LookAt(GameObject.Find("TheForce").transform.position);
         	if(audio.time > 23.3f)
         	{
@@ -148,7 +148,7 @@ public class Intro : MonoBehaviour
     	}
     	while(true)
     	{
-    		camera06.transform.Translate(Vector3.down * Time.fixedDeltaTime * 0.5f);
+    		camera06.transform.Translate(Vector3.down * Time.deltaTime * 0.5f);
         	if(audio.time > 29.9f)
         	{
         		camera06.enabled = false;
@@ -159,8 +159,8 @@ public class Intro : MonoBehaviour
     	} 
     	while(true)
     	{
-    		camera05.transform.Translate(Vector3.right * Time.fixedDeltaTime * 0.2f);
-    		camera05.transform.Translate(Vector3.up * Time.fixedDeltaTime * 0.2f);
+    		camera05.transform.Translate(Vector3.right * Time.deltaTime * 0.2f);
+    		camera05.transform.Translate(Vector3.up * Time.deltaTime * 0.2f);
         	if(audio.time > 40.5f)
         	{
     			break;
@@ -181,7 +181,7 @@ public class Intro : MonoBehaviour
         }
         while(true)
         {
-            player.transform.RotateAround(Vector3.up, -1.75f * Time.fixedDeltaTime);
+            player.transform.RotateAround(Vector3.up, -1.75f * Time.deltaTime);
         	if(audio.time > 17.2f)
         	{
     			break;
@@ -198,7 +198,7 @@ public class Intro : MonoBehaviour
         }   
         while(true)
         {
-            player.transform.RotateAround(Vector3.up, 2.75f * Time.fixedDeltaTime);
+            player.transform.RotateAround(Vector3.up, 2.75f * Time.deltaTime);
         	if(audio.time > 32)
         	{
     			break;
@@ -238,7 +238,7 @@ public class Intro : MonoBehaviour
         textFade = true;
 	}
 
-	void FixedUpdate ()
+	void Update ()
 	{	
         if(start)
         {
@@ -248,12 +248,12 @@ public class Intro : MonoBehaviour
                 NextWaypoint();
             }
             Quaternion newRotation = Quaternion.LookRotation(target.transform.position - force.transform.position);
-            force.transform.rotation = Quaternion.Slerp(force.transform.rotation, newRotation, Time.fixedDeltaTime * 1.75f);
-            force.transform.Translate(Vector3.forward * Time.fixedDeltaTime * 24.9f);
+            force.transform.rotation = Quaternion.Slerp(force.transform.rotation, newRotation, Time.deltaTime * 1.75f);
+            force.transform.Translate(Vector3.forward * Time.deltaTime * 24.9f);
         }
 		if(textFade)
 		{
-			textTimer = textTimer + (Time.fixedDeltaTime / 3);
+			textTimer = textTimer + (Time.deltaTime / 3);
 		}
 		if(textFade)
 		{

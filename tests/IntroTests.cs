@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class IntroTests
@@ -19,6 +20,17 @@ public class IntroTests
 		string output = Play.Do("wait 1", "show");
 		Assert.Contains("click to continue", output);
 		Assert.DoesNotContain("scene Menu", output);
+		Assert.Contains("scene Menu", Play.Do("click", "wait 0.1"));
+	}
+
+	[Fact]
+	public void AtAnotherFrameRateTheIntroKeepsItsPaceAndAClickContinues()
+	{
+		Play.Start("Intro");
+		Play.Do("fps 200", "wait 1");
+		Assert.InRange(GameObject.Find("camera01").transform.position.y, 0.75f, 0.85f);
+		// The click falls on a frame with no physics step.
+		Play.Do("wait 36.005");
 		Assert.Contains("scene Menu", Play.Do("click", "wait 0.1"));
 	}
 }
