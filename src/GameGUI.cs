@@ -511,7 +511,7 @@ public class GameGUI : MonoBehaviour
     {
         if (start > end)
         {
-            for (float f = start; f >= end; f -= Time.fixedDeltaTime * 1.5f)
+            for (float f = start; f >= end; f -= Time.deltaTime * 1.5f)
             {
                 aGameObject.guiTexture.color = new Color(f, f, f, f);
                 yield return true;
@@ -519,7 +519,7 @@ public class GameGUI : MonoBehaviour
         }
         else if (end > start)
         {
-            for (float f = start; f <= end; f += Time.fixedDeltaTime * 1.5f)
+            for (float f = start; f <= end; f += Time.deltaTime * 1.5f)
             {
                 aGameObject.guiTexture.color = new Color(f, f, f, f);
                 yield return true;
@@ -531,7 +531,7 @@ public class GameGUI : MonoBehaviour
     {
         if (start > end)
         {
-            for (float f = start; f >= end; f -= Time.fixedDeltaTime * 1.5f)
+            for (float f = start; f >= end; f -= Time.deltaTime * 1.5f)
             {
                 aGameObject.guiTexture.color = new Color(f, f, f, 1f);
                 yield return true;
@@ -539,7 +539,7 @@ public class GameGUI : MonoBehaviour
         }
         else if (end > start)
         {
-            for (float f = start; f <= end; f += Time.fixedDeltaTime * 1.5f)
+            for (float f = start; f <= end; f += Time.deltaTime * 1.5f)
             {
                 aGameObject.guiTexture.color = new Color(f, f, f, 1f);
                 yield return true;
@@ -556,7 +556,7 @@ public class GameGUI : MonoBehaviour
     {
         if (start > end)
         {
-            for (float f = start; f >= end; f -= Time.fixedDeltaTime * 5f)
+            for (float f = start; f >= end; f -= Time.deltaTime * 5f)
             {
                 textAlpha = f;
                 yield return true;
@@ -564,7 +564,7 @@ public class GameGUI : MonoBehaviour
         }
         else if (end > start)
         {
-            for (float f = start; f <= end; f += Time.fixedDeltaTime * 3f)
+            for (float f = start; f <= end; f += Time.deltaTime * 3f)
             {
                 textAlpha = f;
                 yield return true;
@@ -591,7 +591,7 @@ public class GameGUI : MonoBehaviour
 
         if (player.GetTurboBoost() > startValue)
         {
-            for (float f = startValue; f <= player.GetTurboBoost(); f += Time.fixedDeltaTime * fillSpeed)
+            for (float f = startValue; f <= player.GetTurboBoost(); f += Time.deltaTime * fillSpeed)
             {
                 turboFill = f;
                 turboFillValue = 243 / 100f * f;
@@ -601,7 +601,7 @@ public class GameGUI : MonoBehaviour
 
         if (player.GetTurboBoost() < startValue)
         {
-            for (float f = startValue; f >= player.GetTurboBoost(); f -= Time.fixedDeltaTime * fillSpeed * 2f)
+            for (float f = startValue; f >= player.GetTurboBoost(); f -= Time.deltaTime * fillSpeed * 2f)
             {
                 turboFill = f;
                 turboFillValue = 243 / 100f * f;

@@ -278,7 +278,7 @@ public class Menu : MonoBehaviour {
 		aGameObject.guiTexture.enabled = enable;
 		
 		if(start > end) {
-			for(float t = start; t >= end; t -= Time.fixedDeltaTime * 1.5f) {
+			for(float t = start; t >= end; t -= Time.deltaTime * 1.5f) {
 				if(fadeAlpha)
 					aGameObject.guiTexture.color = new Color(t,t,t,t);
 				else
@@ -288,7 +288,7 @@ public class Menu : MonoBehaviour {
 			}
 		}
 		else if(end > start) {
-			for(float t = start; t <= end; t += Time.fixedDeltaTime * 1.5f) {
+			for(float t = start; t <= end; t += Time.deltaTime * 1.5f) {
 				if(fadeAlpha)
 					aGameObject.guiTexture.color = new Color(t,t,t,t);
 				else
@@ -301,14 +301,14 @@ public class Menu : MonoBehaviour {
 	
 	IEnumerator FadeText(float start, float end) {
 		if(start > end) {
-			for(float t = start; t >= end; t -= Time.fixedDeltaTime * 5) {
+			for(float t = start; t >= end; t -= Time.deltaTime * 5) {
 				textAlpha = t;
 				
 			    yield return true;				
 			}
 		}
 		else if(end > start) {
-			for(float t = start; t <= end; t += Time.fixedDeltaTime * 3) {
+			for(float t = start; t <= end; t += Time.deltaTime * 3) {
 				textAlpha = t;
 				
 			    yield return true;				

@@ -195,14 +195,14 @@ public class Player : MonoBehaviour {
 			
 			if((Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.A) ||Input.GetAxis("HorizontalJoy") > 0.1f) && transform.position.x > -2.25f && jump == false){
 				Quaternion newRotation = Quaternion.Euler(new Vector3(0, -30, 0));
-				transform.rotation = Quaternion.Slerp(transform.rotation, newRotation, Time.fixedDeltaTime * 7.0f);
+				transform.rotation = Quaternion.Slerp(transform.rotation, newRotation, Time.deltaTime * 7.0f);
 			}
 			else if((Input.GetKey(KeyCode.RightArrow) || Input.GetKey(KeyCode.D) || Input.GetAxis("HorizontalJoy") < -0.1f) && transform.position.x < 2.25f && jump == false){
 				Quaternion newRotation = Quaternion.Euler(new Vector3(0, 30, 0));
-				transform.rotation = Quaternion.Slerp(transform.rotation, newRotation, Time.fixedDeltaTime * 7.0f);
+				transform.rotation = Quaternion.Slerp(transform.rotation, newRotation, Time.deltaTime * 7.0f);
 			} else {
 				Quaternion newRotation = Quaternion.Euler(new Vector3(0, 0, 0));
-				transform.rotation = Quaternion.Slerp(transform.rotation, newRotation, Time.fixedDeltaTime * 7.0f);
+				transform.rotation = Quaternion.Slerp(transform.rotation, newRotation, Time.deltaTime * 7.0f);
 			}
 			
 			if( transform.position.y <= 0.0f){
