@@ -26,7 +26,7 @@ public class FadeInOutScript : MonoBehaviour {
 				timer += Time.fixedDeltaTime;
 			}
 			
-			if(timer > duration)
+			if(timer >= duration)
 			{
 				timer = 0;
 				fade = false;

@@ -538,7 +538,7 @@ public class Menu : MonoBehaviour {
 			soundButtonPositionX = 75;
 		
 		soundVolume = (soundButtonPositionX + 15.0f + 90.0f) / 180.0f;
-		audio2.volume = soundVolume;
+		audio2.volume = 0.9f * soundVolume;
 		globals.SetSoundVolume(soundVolume);
 	}
 	

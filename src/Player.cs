@@ -220,7 +220,7 @@ public class Player : MonoBehaviour {
 				int random = UnityEngine.Random.Range(0, 2);
 				if(footstepIndex == 0.0f){
 					if(random == 0){
-						audio1.PlayOneShot(footsteps02, .4f * globals.GetSoundVolume());
+						audio1.PlayOneShot(footsteps01, .4f * globals.GetSoundVolume());
 					} else {
 						audio1.PlayOneShot(footsteps02, .4f * globals.GetSoundVolume());
 					}
@@ -229,7 +229,7 @@ public class Player : MonoBehaviour {
 					if(random == 0){
 						audio1.PlayOneShot(footsteps03, .4f * globals.GetSoundVolume());
 					} else {
-						audio1.PlayOneShot(footsteps03, .4f * globals.GetSoundVolume());
+						audio1.PlayOneShot(footsteps04, .4f * globals.GetSoundVolume());
 					}
 				}
 
