@@ -13,7 +13,7 @@ public class Gravestone : MonoBehaviour
 	
 	void Start ()
 	{
-		audio1 = gameObject.AddComponent<AudioSource>() as AudioSource;
+		audio1 = gameObject.AddComponent<AudioSource>();
 		graveStoneSound = (AudioClip)Instantiate(Resources.Load("stones", typeof(AudioClip)));
 		dust = (GameObject)Instantiate(Resources.Load("Dust", typeof(GameObject)));
 		dust.transform.position = transform.position;

@@ -21,11 +21,11 @@ public class GravestoneMove : MonoBehaviour
 	void Start ()
 	{
 		globals = GameObject.Find("Global").GetComponent<Global>();
-		audio1 = gameObject.AddComponent<AudioSource>() as AudioSource;
+		audio1 = gameObject.AddComponent<AudioSource>();
 		signalClip = (AudioClip)Instantiate(Resources.Load("Signal", typeof(AudioClip)));
 		audio1.clip = signalClip;
 		audio1.volume = 0.3f * globals.GetSoundVolume();
-		audio2 = gameObject.AddComponent<AudioSource>() as AudioSource;
+		audio2 = gameObject.AddComponent<AudioSource>();
 		stoneClip = (AudioClip)Instantiate(Resources.Load("stones", typeof(AudioClip)));
 		audio2.clip = stoneClip;
 		audio2.volume = 0.45f * globals.GetSoundVolume();

@@ -15,7 +15,7 @@ public class Mana : MonoBehaviour
 	void Start ()
 	{
 		globals = GameObject.Find("Global").GetComponent<Global>();
-		audio1 = gameObject.AddComponent<AudioSource>() as AudioSource;
+		audio1 = gameObject.AddComponent<AudioSource>();
 		picUpMana = (GameObject)Instantiate(Resources.Load("PicUpMana", typeof(GameObject)));
 		picUpMana.transform.position = transform.position;
 		picUpManaSystem = picUpMana.GetComponent<ParticleSystem>();

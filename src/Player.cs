@@ -82,44 +82,44 @@ public class Player : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		globals = GameObject.Find("Global").GetComponent<Global>();
-		audio1 = ((Component)transform).gameObject.AddComponent<AudioSource>();
-		audio2 = ((Component)transform).gameObject.AddComponent<AudioSource>();
+		audio1 = transform.gameObject.AddComponent<AudioSource>();
+		audio2 = transform.gameObject.AddComponent<AudioSource>();
 		audio2.pitch = .925f;
-		audio3 = ((Component)transform).gameObject.AddComponent<AudioSource>();
-		audio4 = ((Component)transform).gameObject.AddComponent<AudioSource>();
-		audio5 = ((Component)transform).gameObject.AddComponent<AudioSource>();
+		audio3 = transform.gameObject.AddComponent<AudioSource>();
+		audio4 = transform.gameObject.AddComponent<AudioSource>();
+		audio5 = transform.gameObject.AddComponent<AudioSource>();
 		audio5.loop = true;
 		audio5.volume = .4f * globals.GetSoundVolume();
 		audio5.clip = magnetLoopSoundClip;
-		audio6 = ((Component)transform).gameObject.AddComponent<AudioSource>();
-		audio7 = ((Component)transform).gameObject.AddComponent<AudioSource>();
+		audio6 = transform.gameObject.AddComponent<AudioSource>();
+		audio7 = transform.gameObject.AddComponent<AudioSource>();
 		
-		playerMesh = ((Component)transform.FindChild ("PlayerMesh")).gameObject;
-		realPlayerMesh = ((Component)playerMesh.transform.FindChild("dokebimusa")).gameObject;
+		playerMesh = transform.FindChild ("PlayerMesh").gameObject;
+		realPlayerMesh = playerMesh.transform.FindChild("dokebimusa").gameObject;
 		
 		
-		redPower = ((Component)transform.FindChild ("RedPower")).GetComponent<ParticleSystem>();
+		redPower = transform.FindChild ("RedPower").GetComponent<ParticleSystem>();
 		redPower.Stop();
 		
-		bluePower = ((Component)transform.FindChild ("BluePower")).GetComponent<ParticleSystem>();
+		bluePower = transform.FindChild ("BluePower").GetComponent<ParticleSystem>();
 		bluePower.Stop();
 		
-		bluePowerSmall = ((Component)transform.FindChild ("BluePowerSmall")).GetComponent<ParticleSystem>();
+		bluePowerSmall = transform.FindChild ("BluePowerSmall").GetComponent<ParticleSystem>();
 		bluePowerSmall.Stop();
 		
-		bluePowerSmallRed = ((Component)transform.FindChild ("BluePowerSmallRed")).GetComponent<ParticleSystem>();
+		bluePowerSmallRed = transform.FindChild ("BluePowerSmallRed").GetComponent<ParticleSystem>();
 		bluePowerSmallRed.Stop();
 
-		whitePower = ((Component)transform.FindChild ("WhitePower")).GetComponent<ParticleSystem>();
+		whitePower = transform.FindChild ("WhitePower").GetComponent<ParticleSystem>();
 		whitePower.Stop();
 
-		whitePowerSmall = ((Component)transform.FindChild ("WhitePowerSmall")).GetComponent<ParticleSystem>();
+		whitePowerSmall = transform.FindChild ("WhitePowerSmall").GetComponent<ParticleSystem>();
 		whitePowerSmall.Stop();
 		
-		whitePowerSmallTwo = ((Component)transform.FindChild ("WhitePowerSmallTwo")).GetComponent<ParticleSystem>();
+		whitePowerSmallTwo = transform.FindChild ("WhitePowerSmallTwo").GetComponent<ParticleSystem>();
 		whitePowerSmallTwo.Stop();
 		
-		turboPower = ((Component)transform.FindChild ("TurboPower")).GetComponent<ParticleSystem>();
+		turboPower = transform.FindChild ("TurboPower").GetComponent<ParticleSystem>();
 		turboPower.Stop();
 
 		speed = 27.5f;
@@ -314,7 +314,7 @@ public class Player : MonoBehaviour {
 			whitePowerSmall.Stop();
 			whitePowerSmallTwo.Stop();
 			
-			((Component)transform).rigidbody.isKinematic = true;
+			transform.rigidbody.isKinematic = true;
 			if(transform.position.y < 7.5f){
 				transform.Translate(Vector3.up * Time.deltaTime * 1.0f);
 			}
@@ -326,7 +326,7 @@ public class Player : MonoBehaviour {
 		if(Input.GetKey(jumpKey) || Input.GetKey(jumpKeyTwo) || Input.GetButton("Jump2")){
 			if(jump == false){
 				jump = true;
-				((Component)transform).rigidbody.AddRelativeForce(0f, 15f, 0f, ForceMode.Impulse);
+				transform.rigidbody.AddRelativeForce(0f, 15f, 0f, ForceMode.Impulse);
 				globals.jumps++;
 			}
 		}
@@ -419,9 +419,9 @@ public class Player : MonoBehaviour {
 	void UseBlueMana () {
 		globals.SetBlueMana(globals.GetBlueMana() - 1);
 		magnetic = true;
-		((Component)bluePowerSmall).gameObject.transform.position = new Vector3(transform.position.x, transform.position.y + 0.5f , transform.position.z + 0.5f);
+		bluePowerSmall.gameObject.transform.position = new Vector3(transform.position.x, transform.position.y + 0.5f , transform.position.z + 0.5f);
 		bluePowerSmall.Play();
-		((Component)bluePowerSmallRed).gameObject.transform.position = new Vector3(transform.position.x, transform.position.y + 0.5f , transform.position.z - 0.5f);
+		bluePowerSmallRed.gameObject.transform.position = new Vector3(transform.position.x, transform.position.y + 0.5f , transform.position.z - 0.5f);
 		bluePowerSmallRed.Play();
 		StartCoroutine(RotateSmallBluePower());
 	}
@@ -432,9 +432,9 @@ public class Player : MonoBehaviour {
 			invincible = true;
 			Physics.IgnoreLayerCollision (0 , 10, true);
 			StartCoroutine(PlayerVisibleToggle());
-			((Component)whitePowerSmall).gameObject.transform.position = new Vector3(transform.position.x, transform.position.y + 0.5f , transform.position.z + 0.5f);
+			whitePowerSmall.gameObject.transform.position = new Vector3(transform.position.x, transform.position.y + 0.5f , transform.position.z + 0.5f);
 			whitePowerSmall.Play();
-			((Component)whitePowerSmallTwo).gameObject.transform.position = new Vector3(transform.position.x, transform.position.y + 0.5f , transform.position.z - 0.5f);
+			whitePowerSmallTwo.gameObject.transform.position = new Vector3(transform.position.x, transform.position.y + 0.5f , transform.position.z - 0.5f);
 			whitePowerSmallTwo.Play();
 			StartCoroutine(RotateSmallWhitePower());
 		}
@@ -443,10 +443,10 @@ public class Player : MonoBehaviour {
 	IEnumerator RotateSmallBluePower () {
 		float time = 0.0f;
 		while (time < 60.0f){
-			((Component)bluePowerSmall).gameObject.transform.RotateAround (new Vector3(transform.position.x, transform.position.y + 0.75f , transform.position.z), Vector3.left, 560 * Time.deltaTime);
-			((Component)bluePowerSmall).gameObject.transform.RotateAround (new Vector3(transform.position.x, transform.position.y + 0.75f , transform.position.z), Vector3.up, 560 * Time.deltaTime);
-			((Component)bluePowerSmallRed).gameObject.transform.RotateAround (new Vector3(transform.position.x, transform.position.y + 0.75f , transform.position.z), Vector3.left, 560 * Time.deltaTime);
-			((Component)bluePowerSmallRed).gameObject.transform.RotateAround (new Vector3(transform.position.x, transform.position.y + 0.75f , transform.position.z), Vector3.up, 560 * Time.deltaTime);
+			bluePowerSmall.gameObject.transform.RotateAround (new Vector3(transform.position.x, transform.position.y + 0.75f , transform.position.z), Vector3.left, 560 * Time.deltaTime);
+			bluePowerSmall.gameObject.transform.RotateAround (new Vector3(transform.position.x, transform.position.y + 0.75f , transform.position.z), Vector3.up, 560 * Time.deltaTime);
+			bluePowerSmallRed.gameObject.transform.RotateAround (new Vector3(transform.position.x, transform.position.y + 0.75f , transform.position.z), Vector3.left, 560 * Time.deltaTime);
+			bluePowerSmallRed.gameObject.transform.RotateAround (new Vector3(transform.position.x, transform.position.y + 0.75f , transform.position.z), Vector3.up, 560 * Time.deltaTime);
 			yield return true;
 			time += Time.deltaTime * 4.0f;
 		}
@@ -457,10 +457,10 @@ public class Player : MonoBehaviour {
 	IEnumerator RotateSmallWhitePower () {
 		float time = 0.0f;
 		while (time < 60.0f){
-			((Component)whitePowerSmall).gameObject.transform.RotateAround (new Vector3(transform.position.x, transform.position.y + 0.75f , transform.position.z), Vector3.left, 560 * Time.deltaTime);
-			((Component)whitePowerSmall).gameObject.transform.RotateAround (new Vector3(transform.position.x, transform.position.y + 0.75f , transform.position.z), Vector3.up, 560 * Time.deltaTime);
-			((Component)whitePowerSmallTwo).gameObject.transform.RotateAround (new Vector3(transform.position.x, transform.position.y + 0.75f , transform.position.z), Vector3.left, 560 * Time.deltaTime);
-			((Component)whitePowerSmallTwo).gameObject.transform.RotateAround (new Vector3(transform.position.x, transform.position.y + 0.75f , transform.position.z), Vector3.up, 560 * Time.deltaTime);
+			whitePowerSmall.gameObject.transform.RotateAround (new Vector3(transform.position.x, transform.position.y + 0.75f , transform.position.z), Vector3.left, 560 * Time.deltaTime);
+			whitePowerSmall.gameObject.transform.RotateAround (new Vector3(transform.position.x, transform.position.y + 0.75f , transform.position.z), Vector3.up, 560 * Time.deltaTime);
+			whitePowerSmallTwo.gameObject.transform.RotateAround (new Vector3(transform.position.x, transform.position.y + 0.75f , transform.position.z), Vector3.left, 560 * Time.deltaTime);
+			whitePowerSmallTwo.gameObject.transform.RotateAround (new Vector3(transform.position.x, transform.position.y + 0.75f , transform.position.z), Vector3.up, 560 * Time.deltaTime);
 			yield return true;
 			time += Time.deltaTime * 4.0f;
 		}
@@ -503,7 +503,7 @@ public class Player : MonoBehaviour {
 			audio6.PlayOneShot(playerHitClip, .9f * globals.GetSoundVolume());
 			dead = true;
 			gameGUI.StartSteps ();
-			((Component)transform.FindChild ("PlayerMesh").FindChild("dokebimusa")).renderer.enabled = false;
+			transform.FindChild ("PlayerMesh").FindChild("dokebimusa").renderer.enabled = false;
 			
 			GameObject particleSmokeClone = Instantiate(particleGameOverSmoke, new Vector3(transform.position.x, transform.position.y +1.0f, transform.position.z), Quaternion.identity) as GameObject;
 			Destroy (particleSmokeClone, 5.0f);
