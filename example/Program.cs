@@ -185,7 +185,7 @@ public static class Program
 				box.AddComponent<Rigidbody>();
 			if (obstacleScripts[i] == typeof(Gate))
 			{
-				Fill((MonoBehaviour)root.AddComponent(typeof(Gate)));
+				Fill(root.AddComponent<Gate>());
 				GameObject tomb = Child(root, "Tomb04_e");
 				tomb.transform.localPosition = new Vector3(25, 0, 25);
 				Child(tomb, "Fence_L", typeof(Renderer)).transform.localRotation = Quaternion.Euler(270, 290, 0);
